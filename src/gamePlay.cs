@@ -20,6 +20,7 @@ public class gamePlay : MonoBehaviour {
 	void Start () {
 		temp =0;
 		bannershow = true;
+		StartCoroutine("setTime");
 	
 	}
 	
