@@ -109,7 +109,7 @@ public class gamePlay : MonoBehaviour {
 	
 	public void levelManager(){
 		// levelNum rises by one per win and stops at 8.
-		int temp = PlayerPrefs.GetInt("levelNum",0);
+		int temp = PlayerPrefs.GetInt("levelNum",1);
 		if(temp < 8){
 		temp++;
 		PlayerPrefs.SetInt("levelNum",temp);
