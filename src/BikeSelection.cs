@@ -182,6 +182,8 @@ public class BikeSelection : MonoBehaviour {
             return;
         }
 
+        showBIKEINFO();
+
         if (PlayerPrefs.GetInt("isBIKE" + BIKEIndex + "Purchased", 0) == 1)
         {
             playButton.interactable = true;
@@ -226,6 +228,7 @@ public class BikeSelection : MonoBehaviour {
                         lockImage.SetActive(false);
                         buyButton.SetActive(false);
                         playButton.interactable = true;
+                        priceText.SetActive(false);
                         Application.OpenURL("https://video.example/channel/example-channel");
                         break;
 
@@ -234,6 +237,7 @@ public class BikeSelection : MonoBehaviour {
                         lockImage.SetActive(false);
                         buyButton.SetActive(false);
                         playButton.interactable = true;
+                        priceText.SetActive(false);
                         Application.OpenURL("https://store.example/apps/details?id=com.example.bikegame");
                         break;
             case 3:

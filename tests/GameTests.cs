@@ -124,11 +124,14 @@ public class GameTests
         Assert.True(Shown("Bike 1"));
         Assert.True(Named("Play").GetComponent<Button>().interactable);
 
-        // A new menu shows the stored bike's lock state again when the garage opens.
+        // A new menu shows the stored bike's lock state and offer again when the garage opens.
         Play("BikeSelection.showBike 2");
         ToGarage();
         Assert.True(Shown("Lock"));
         Assert.False(Named("Play").GetComponent<Button>().interactable);
+        Assert.Equal("Rate 5 Start To Unlock", TextOf("Offer"));
+        Play("BikeSelection.unloackCars");
+        Assert.Equal(1, PlayerPrefs.GetInt("isBIKE2Purchased"));
     }
 
     [Fact]
