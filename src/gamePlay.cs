@@ -67,9 +67,9 @@ public class gamePlay : MonoBehaviour {
 				carHealth.value = temp;
 				healthValue.text = "Health   " + temp.ToString("00.0") + "%";
 			
-			if(temp <= 0)
+			if((temp <= 0)&&(isSet))
 			{
-			
+				isSet = false;
 				collision.gameObject.GetComponent<RCC_CarControllerV3>().enabled = false;
 				StartCoroutine("completeGame");
 				
