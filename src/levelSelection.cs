@@ -13,10 +13,10 @@ public class levelSelection : MonoBehaviour {
     public GameObject levelPanel;
     public GameObject modePanel;
     /// <summary>
-    /// Number of unlocked levels, read from "levelNum". Only unlockLevelSnow sets it, so
+    /// Number of unlocked levels, read from "levelNum". Only unlockLevels sets it, so
     /// selectLevel loads nothing until a mode has been chosen.
     /// </summary>
-    private int temp;
+    private int unlockedLevels;
 
     public Text percentage;
     public Slider LadingBar;
@@ -24,7 +24,7 @@ public class levelSelection : MonoBehaviour {
 
     public void modeSelect(int modeNumber) {
         // Runs first so the level panel opens with its locks already cleared.
-        unlockLevelSnow();
+        unlockLevels();
         levelPanel.SetActive(true);
         switch (modeNumber)
         {
@@ -42,14 +42,14 @@ public class levelSelection : MonoBehaviour {
         }
     }
 
-    void unlockLevelSnow()
+    void unlockLevels()
     {
-        temp = PlayerPrefs.GetInt("levelNum", 1);
+        unlockedLevels = PlayerPrefs.GetInt("levelNum", 1);
         // Clears locks 0 to levelNum-1, e.g. levelNum 3 opens levels 0, 1 and 2. locks needs at
         // least levelNum entries.
-        for (int i = 0; i <= temp; i++)                                        // we compare the level number to the high score to unlock new no. of level.
+        for (int i = 0; i <= unlockedLevels; i++)                              // we compare the level number to the high score to unlock new no. of level.
         {
-            if (temp > i)
+            if (unlockedLevels > i)
                 locks[i].SetActive(false);
         }
     }
@@ -62,7 +62,7 @@ public class levelSelection : MonoBehaviour {
 
     public void selectLevel(int id) {
         // Only ids below the unlocked count load. Any other id is ignored.
-        if (id < temp)
+        if (id < unlockedLevels)
         {
             PlayerPrefs.SetInt("level", id);
             // Started by name, so the coroutine must keep the name "loading".
@@ -71,9 +71,9 @@ public class levelSelection : MonoBehaviour {
     }
   void lockAll()
     {
-        for (int i = 0; i <= temp; i++)                                        // we compare the level number to the high score to unlock new no. of level.
+        for (int i = 0; i <= unlockedLevels; i++)                              // we compare the level number to the high score to unlock new no. of level.
         {
-            if (temp > i)
+            if (unlockedLevels > i)
                 locks[i].SetActive(true);
         }
     }
