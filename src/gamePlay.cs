@@ -13,12 +13,12 @@ public class gamePlay : MonoBehaviour {
 	bool isSet = true;
 	int parkingWait;
 	public GameObject carHealthBar,completePanel;
-	float temp;
+	float health;
 	bool bannershow=true;
 	
 	// Use this for initialization
 	void Start () {
-		temp =0;
+		health =0;
 		bannershow = true;
 		StartCoroutine("setTime");
 	
@@ -59,15 +59,15 @@ public class gamePlay : MonoBehaviour {
 				// Damage scales with impact speed. At 20 m/s relative velocity, one step takes 1.0
 				// off health.
 				carDemage = demageConst * collision.relativeVelocity.magnitude;
-				temp = carHealth.value-carDemage;
-				if(temp <= 0)
+				health = carHealth.value-carDemage;
+				if(health <= 0)
 				{
-					temp = 0;
+					health = 0;
 				}
-				carHealth.value = temp;
-				healthValue.text = "Health   " + temp.ToString("00.0") + "%";
+				carHealth.value = health;
+				healthValue.text = "Health   " + health.ToString("00.0") + "%";
 			
-			if((temp <= 0)&&(isSet))
+			if((health <= 0)&&(isSet))
 			{
 				isSet = false;
 				collision.gameObject.GetComponent<RCC_CarControllerV3>().enabled = false;
@@ -109,10 +109,10 @@ public class gamePlay : MonoBehaviour {
 	
 	public void levelManager(){
 		// levelNum rises by one per win and stops at 8.
-		int temp = PlayerPrefs.GetInt("levelNum",1);
-		if(temp < 8){
-		temp++;
-		PlayerPrefs.SetInt("levelNum",temp);
+		int levelNum = PlayerPrefs.GetInt("levelNum",1);
+		if(levelNum < 8){
+		levelNum++;
+		PlayerPrefs.SetInt("levelNum",levelNum);
 		}
 	
 	}
