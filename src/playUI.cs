@@ -134,19 +134,19 @@ public class playUI : MonoBehaviour {
 	/// </summary>
 	IEnumerator loadNextLevel(){
 		yield return new WaitForSeconds (0f);
-		int temp=PlayerPrefs.GetInt ("level");
-		if (temp < 7) {
-			temp = temp + 1;
+		int level=PlayerPrefs.GetInt ("level");
+		if (level < 7) {
+			level = level + 1;
             AdsManager.Instance.HideBanner();
             // LoadScene takes effect after this frame, so the level saved just below is already
             // set when Awake reads it.
             SceneManager.LoadScene ("gamePlay");
-			PlayerPrefs.SetInt ("level", temp);
+			PlayerPrefs.SetInt ("level", level);
 		} else {
-			temp = 0;
+			level = 0;
             AdsManager.Instance.HideBanner();
             SceneManager.LoadScene ("gamePlay");
-			PlayerPrefs.SetInt ("level",temp);
+			PlayerPrefs.SetInt ("level",level);
 		}
 
 	}
