@@ -6,8 +6,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job, through the start's scenes and typed commands. The engine's state is static, so
-/// the tests share one class and so run one at a time.
+/// Each test plays a task of the game through the start's scenes and typed commands. The engine's
+/// state is static, so the tests share one class and so run one at a time.
 /// </summary>
 public class GameTests
 {
