@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using SocialPlatforms =  UnityEngine.Social;
 using System.Collections;
 
 public class playUI : MonoBehaviour {

@@ -229,8 +229,6 @@ namespace UnityEngine
         public Vector3 size;
     }
 
-    public static class Social { }
-
     /// <summary>
     /// Host side: the start builds scenes through it, runs frames of Step seconds (scaled by
     /// Time.timeScale) and sends collisions and triggers.
